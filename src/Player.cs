@@ -33,10 +33,9 @@ public class Player : MonoBehaviour
 	[HideInInspector]
 	public bool[] boolInteractCamarin=new bool[7];
 	/// <summary>
-	/// Indexed the same way as boolInteractCamarin, so with six entries a compartment with
-	/// tipoperilla 7 would be out of range here.
+	/// Indexed the same way as boolInteractCamarin.
 	/// </summary>
-	public Renderer[] meshes=new Renderer[6];
+	public Renderer[] meshes=new Renderer[7];
 	void Start ()
 	{
 		if(Application.loadedLevelName=="PrimerosPasos")
