@@ -116,9 +116,8 @@ public static class Simulador {
 		foreach( Drawn d in Engine.drawn) {
 			Console.WriteLine( "dibujado: " + d.ToString().Replace( "\n", " / "));
 		}
-		IEnumerable<string> encendidos = Object.FindObjectsOfType<GUITexture>().Where( t => t.enabled).Select( t => t.gameObject.name)
-			.Concat( Object.FindObjectsOfType<Renderer>().Where( r => r.enabled).Select( r => r.gameObject.name));
-		Console.WriteLine( "encendido: " + string.Join( " ", encendidos));
+		Console.WriteLine( "encendido: " + string.Join( " ", Object.FindObjectsOfType<Renderer>().Where( r => r.enabled).Select( r => r.gameObject.name)));
+		Console.WriteLine( "texturas: " + string.Join( ", ", Object.FindObjectsOfType<GUITexture>().Where( t => t.enabled).Select( t => t.gameObject.name + " " + t.texture.name + " " + t.pixelRect)));
 		if( jugador != null) {
 			Console.WriteLine( "animador: " + string.Join( " ", jugador.GetComponent<Animator>().parameters.Select( p => p.Key + "=" + p.Value)));
 		}

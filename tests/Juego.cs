@@ -30,4 +30,22 @@ public static class Juego {
 	public static T Buscar<T> () where T : Component {
 		return Object.FindObjectOfType<T>();
 	}
+
+	/// <summary>Ends the game and reads the result box that Camion draws.</summary>
+	public static string Resultado () {
+		Buscar<Camion>().finalizar = true;
+		Jugar( "esperar 0.02");
+		return Engine.drawn.First( d => d.content.StartsWith( "juego finalizado")).content;
+	}
+
+	public static bool Dibujado (string texto) {
+		return Engine.drawn.Any( d => d.content.Contains( texto));
+	}
+
+	public static object Parametro (string objeto, string nombre) {
+		object valor;
+		return Objeto( objeto).GetComponent<Animator>().parameters.TryGetValue( nombre, out valor) ? valor : null;
+	}
+
+	public static string[] Retroceder = { "eje Vertical -1", "esperar 0.02", "eje Vertical 0"};
 }
