@@ -77,6 +77,7 @@ public static class Simulador {
 				break;
 			}
 			jugador.transform.position = new Vector3( objeto.transform.position.x, jugador.transform.position.y, objeto.transform.position.z);
+			Engine.Frame();
 			return;
 		case "clic":
 			if( arg != null && Apuntar( arg) == null) {

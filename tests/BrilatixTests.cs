@@ -10,7 +10,7 @@ public class BrilatixTests {
 		Jugar( "ir cunias", "clic", "ir exterior2", "clic", "ir exterior3", "clic", "ir posicionCamion", "esperar 2");
 		Jugar( "clic perilla4", "clic perilla5", "clic perilla6", "clic perilla7", "clic perilla8");
 		Jugar( Retroceder);
-		Jugar( "ir pinza", "clic", "ir posicionCamion", "esperar 0.02", "evento dejarPinza");
+		Jugar( "ir pinza", "clic", "ir posicionCamion", "evento dejarPinza");
 		Jugar( Retroceder);
 		Jugar( "ir manguera", "clic", "ir posicionCamion", "esperar 1", "clic perilla10", "evento mangueraQuieta");
 		Jugar( "clic perilla11", "clic perilla12", "clic perilla13", "clic manguera", "clic spray", "evento stopAnim", "esperar 2", "clic perilla4");
@@ -40,7 +40,7 @@ public class BrilatixTests {
 		Iniciar( "Brilatix");
 		Player jugador = Buscar<Player>();
 		Camion camion = Buscar<Camion>();
-		Jugar( "ir posicionCamion", "esperar 0.02");
+		Jugar( "ir posicionCamion");
 		Assert.NotEmpty( camion.textoAviso);
 		Assert.False( jugador.carpeta.activeSelf);
 		Assert.True( camion.anim.GetBool( "puertaAbierta") && jugador.mov);
@@ -52,7 +52,7 @@ public class BrilatixTests {
 		Jugar( Retroceder);
 		Assert.True( jugador.mov);
 		camion.pasoActual = 8;
-		Jugar( "ir pinza", "clic", "ir posicionCamion", "esperar 0.02");
+		Jugar( "ir pinza", "clic", "ir posicionCamion");
 		Assert.False( jugador.mov);
 		Assert.Equal( "trigger", Parametro( "Player", "colocarPinza"));
 		Assert.Equal( 9, camion.pasoActual);
@@ -108,7 +108,7 @@ public class BrilatixTests {
 		camion.pasoActual = 8;
 		Jugar( "ir pinza", "clic");
 		Assert.Equal( "RightHand", cable.parent.gameObject.name);
-		Jugar( "ir posicionCamion", "esperar 0.02", "evento dejarPinza");
+		Jugar( "ir posicionCamion", "evento dejarPinza");
 		Assert.True( camion.estaLaPinzaPuesta);
 		Assert.Null( cable.parent);
 		camion.pasoActual = 16;
@@ -128,7 +128,7 @@ public class BrilatixTests {
 		Assert.Equal( 1, camion.pasoActual);
 		Assert.True( cunia.position == Objeto( "cuniaPos0").transform.position);
 		camion.pasoActual = 17;
-		Jugar( "esperar 2", "ir camion", "esperar 0.02", "ir cunias", "clic");
+		Jugar( "esperar 2", "ir camion", "ir cunias", "clic");
 		Assert.Equal( 18, camion.pasoActual);
 		Assert.True( cunia.position == inicio);
 	}

@@ -50,7 +50,7 @@ public class PantallaTests {
 	[Fact]
 	public void AlFinalizarSeMuestraElResultadoYSeReinicia () {
 		Iniciar( "Brilatix");
-		Jugar( "ir fin", "esperar 0.02");
+		Jugar( "ir fin");
 		Assert.Contains( "finalizar", Buscar<Camion>().textoAviso);
 		Jugar( "clic");
 		Assert.False( Buscar<Player>().enabled);
