@@ -64,7 +64,7 @@ public static class Simulador {
 		string[] eje = ( arg ?? string.Empty).Split( ' ');
 		float valor;
 		Player jugador = Object.FindObjectOfType<Player>();
-		GameObject objeto = arg == null ? null : Buscar( arg);
+		GameObject objeto = Buscar( arg);
 		switch( partes.Length == 0 ? string.Empty : partes[ 0]) {
 		case "eje":
 			if( eje.Length != 2 || ( eje[ 0] != "Vertical" && eje[ 0] != "Horizontal") || ! float.TryParse( eje[ 1], NumberStyles.Float, CultureInfo.InvariantCulture, out valor)) {
@@ -84,7 +84,7 @@ public static class Simulador {
 				break;
 			}
 			foreach( bool apretado in new[] { true, false}) {
-				Input.mousePosition = arg == null ? Input.mousePosition : Apuntar( arg) ?? Input.mousePosition;
+				Input.mousePosition = Apuntar( arg) ?? Input.mousePosition;
 				Input.leftButtonHeld = apretado;
 				Engine.Frame();
 			}

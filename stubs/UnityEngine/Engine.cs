@@ -88,11 +88,8 @@ namespace UnityEngine {
 			}
 		}
 
-		internal static void StartCoroutine(IEnumerator routine) {
-			Resume(routine);
-		}
-
-		static void Resume(IEnumerator routine) {
+		/// <summary>Runs a coroutine to its next yield; WaitForSeconds resumes it after that much game time, anything else next frame.</summary>
+		internal static void Resume(IEnumerator routine) {
 			if (routine.MoveNext()) {
 				WaitForSeconds wait = routine.Current as WaitForSeconds;
 				int frames = wait == null ? 1 : (int)Math.Ceiling(wait.seconds / Time.deltaTime - 1e-4);

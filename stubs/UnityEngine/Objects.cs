@@ -85,7 +85,7 @@ namespace UnityEngine {
 
 	public class MonoBehaviour : Behaviour {
 		internal bool started;
-		public void StartCoroutine(System.Collections.IEnumerator routine) { Engine.StartCoroutine(routine); }
+		public void StartCoroutine(System.Collections.IEnumerator routine) { Engine.Resume(routine); }
 		public static void print(object message) { Console.Error.WriteLine(message); }
 	}
 
