@@ -44,11 +44,7 @@ namespace UnityEngine {
 				}
 			}
 			Physics.Step();
-			foreach (MonoBehaviour b in Behaviours()) {
-				if (b.started) {
-					Call(b, "Update");
-				}
-			}
+			Send("Update");
 			foreach (KeyValuePair<IEnumerator, int> c in coroutines.ToArray()) {
 				if (c.Value <= frame) {
 					coroutines.Remove(c);
@@ -58,16 +54,21 @@ namespace UnityEngine {
 			foreach (EventType type in new[] { EventType.Layout, EventType.Repaint }) {
 				Event.current.type = type;
 				drawn.Clear();
-				foreach (MonoBehaviour b in Behaviours()) {
-					if (b.started) {
-						Call(b, "OnGUI");
-					}
-				}
+				Send("OnGUI");
 			}
 			if (pendingLevel != null) {
 				string level = pendingLevel;
 				pendingLevel = null;
 				Load(level);
+			}
+		}
+
+		/// <summary>A frame's message to every behaviour that has started.</summary>
+		static void Send(string method) {
+			foreach (MonoBehaviour b in Behaviours()) {
+				if (b.started) {
+					Call(b, method);
+				}
 			}
 		}
 
