@@ -38,6 +38,8 @@ public class Interact : MonoBehaviour {
 	public bool agarrado;
 	Transform padre;
 	Vector3 posMangIni;
+	// Physics can call OnTriggerStay several times in one frame, so a click is taken only once.
+	int frameClic;
 	
 	
 	//spray
@@ -109,10 +111,12 @@ public class Interact : MonoBehaviour {
 				
 				col.GetComponent<Player>().carpeta.SetActive (false);
 				
-				// Entering while holding the clamp reports step 9.
+				// Entering while holding the clamp reports step 9, until step 9 is done.
 				if( col.GetComponent<Player>().pinza != null ) {
 					col.GetComponent<Animator>().SetTrigger("colocarPinza");
-					cam.pasoAdar (9);
+					if( cam.pasoActual < 9) {
+						cam.pasoAdar (9);
+					}
 				}
 			}
 		} else if( tipo == Tipo.manguera) {
@@ -120,7 +124,8 @@ public class Interact : MonoBehaviour {
 				if( cam.textoAviso == string.Empty) {
 					cam.textoAviso = "presionar click izquierdo para recoger la manguera";
 				}
-				if( Input.GetMouseButtonDown( 0)) {
+				if( Input.GetMouseButtonDown( 0) && frameClic != Time.frameCount) {
+					frameClic = Time.frameCount;
 					agarrado = true;
 					PlayerAnim = col.GetComponent<Animator>();
 					col.GetComponent<Player>().manguera = transform;
@@ -135,7 +140,8 @@ public class Interact : MonoBehaviour {
 				if( cam.textoAviso == string.Empty) {
 					cam.textoAviso = "presionar click izquierdo para dejar la manguera en su lugar";
 				}
-				if( Input.GetMouseButtonDown( 0)) {
+				if( Input.GetMouseButtonDown( 0) && frameClic != Time.frameCount) {
+					frameClic = Time.frameCount;
 					agarrado = false;
 					col.GetComponent<Player>().manguera = null;
 					mangueraAgarrable.parent = padre;
@@ -150,7 +156,8 @@ public class Interact : MonoBehaviour {
 				if( cam.textoAviso == string.Empty) {
 					cam.textoAviso = "presionar click izquierdo para recoger el cable a tierra";
 				}
-				if( Input.GetMouseButtonDown( 0)) {
+				if( Input.GetMouseButtonDown( 0) && frameClic != Time.frameCount) {
+					frameClic = Time.frameCount;
 					agarrado = true;
 					PlayerAnim = col.GetComponent<Animator>();
 					col.GetComponent<Player>().pinza = transform;
@@ -163,7 +170,8 @@ public class Interact : MonoBehaviour {
 				if( cam.textoAviso == string.Empty) {
 					cam.textoAviso = "presionar click izquierdo para dejar el cable a tierra";
 				}
-				if( Input.GetMouseButtonDown( 0)) {
+				if( Input.GetMouseButtonDown( 0) && frameClic != Time.frameCount) {
+					frameClic = Time.frameCount;
 					agarrado = false;
 					// Putting the clamp back reports step 17 before it is released.
 					cam.pasoAdar (17);
@@ -203,9 +211,8 @@ public class Interact : MonoBehaviour {
 					cam.textoAviso = "presionar click izquierdo para quitar las cuñas del camion";
 				}
 				if( Input.GetMouseButtonDown(0)) {
-					// agarrado stays false, so the place and remove prompts depend only on
-					// tipoperilla.
-					agarrado = false;
+					// Like placing, removing waits for the player to leave the trigger.
+					agarrado = true;
 					cam.pasoAdar( tipoperilla);
 					
 					col.GetComponent<Animator>().SetTrigger("agachAccion");

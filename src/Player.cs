@@ -56,7 +56,7 @@ public class Player : MonoBehaviour
 
 		
 			} else {
-				if (Input.GetAxis ("Vertical") != 0) {
+				if (anim.GetFloat ("velF") != Input.GetAxis ("Vertical")) {
 					anim.SetFloat ("velF", Input.GetAxis ("Vertical"));
 				}
 				if (Input.GetAxis ("Horizontal") != 0) {

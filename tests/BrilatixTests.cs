@@ -56,6 +56,9 @@ public class BrilatixTests {
 		Assert.False( jugador.mov);
 		Assert.Equal( "trigger", Parametro( "Player", "colocarPinza"));
 		Assert.Equal( 9, camion.pasoActual);
+		Jugar( Retroceder);
+		Jugar( "ir camion", "ir posicionCamion");
+		Assert.Contains( "\n" + 1 / 18f * 100 + "%", Resultado());
 	}
 
 	[Fact]
@@ -84,7 +87,13 @@ public class BrilatixTests {
 	public void LaMangueraSeRecogeSeDejaYVuelveASerManguera () {
 		Iniciar( "Brilatix");
 		Interact manguera = Objeto( "manguera").GetComponent<Interact>();
-		Jugar( "ir manguera", "clic");
+		// The click's frame runs two physics steps, as when the frame rate is below the physics rate.
+		Jugar( "ir manguera");
+		Input.leftButtonHeld = true;
+		Engine.Frame();
+		Objeto( "manguera").SendMessage( "OnTriggerStay", Buscar<Player>().GetComponent<Collider>());
+		Input.leftButtonHeld = false;
+		Jugar( "esperar 0.02");
 		Assert.Equal( true, Parametro( "Player", "sostieneManguera"));
 		Assert.Equal( "LeftHand", manguera.mangueraAgarrable.parent.gameObject.name);
 		Jugar( "clic");
@@ -128,9 +137,11 @@ public class BrilatixTests {
 		Assert.Equal( 1, camion.pasoActual);
 		Assert.True( cunia.position == Objeto( "cuniaPos0").transform.position);
 		camion.pasoActual = 17;
-		Jugar( "esperar 2", "ir camion", "ir cunias", "clic");
+		Jugar( "esperar 2", "ir camion", "ir cunias", "clic", "clic", "esperar 2");
 		Assert.Equal( 18, camion.pasoActual);
 		Assert.True( cunia.position == inicio);
+		Assert.Equal( 1, Objeto( "cunias").GetComponent<Interact>().tipoperilla);
+		Assert.Contains( "\n" + 1 / 18f * 100 + "%", Resultado());
 	}
 
 	[Fact]

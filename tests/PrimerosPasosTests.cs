@@ -20,6 +20,8 @@ public class PrimerosPasosTests {
 		Assert.Equal( 0.5f, jugador.anim.GetFloat( "velF"));
 		Assert.True( jugador.transform.rotation == Quaternion.Euler( 0, 30, 0));
 		Assert.InRange( Vector3.Distance( jugador.cam.localPosition, jugador.posCam[ 0]), 0.5f, 2.5f);
+		Jugar( "eje Vertical 0", "esperar 0.02");
+		Assert.Equal( 0f, jugador.anim.GetFloat( "velF"));
 	}
 
 	[Fact]

@@ -15,7 +15,7 @@ namespace UnityEngine {
 		/// <summary>What the last Repaint drew.</summary>
 		public static readonly List<Drawn> drawn = new List<Drawn>();
 		internal static string pendingLevel;
-		static int frame;
+		internal static int frame;
 		static readonly List<KeyValuePair<IEnumerator, int>> coroutines = new List<KeyValuePair<IEnumerator, int>>();
 
 		public static void Load(string level) {
@@ -106,6 +106,7 @@ namespace UnityEngine {
 
 	public static class Time {
 		public static float deltaTime { get { return 0.02f; } }
+		public static int frameCount { get { return Engine.frame; } }
 	}
 
 	public static class Application {
