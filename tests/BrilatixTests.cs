@@ -91,7 +91,7 @@ public class BrilatixTests {
 		Jugar( "ir manguera");
 		Input.leftButtonHeld = true;
 		Engine.Frame();
-		Objeto( "manguera").SendMessage( "OnTriggerStay", Buscar<Player>().GetComponent<Collider>());
+		manguera.gameObject.SendMessage( "OnTriggerStay", Buscar<Player>().GetComponent<Collider>());
 		Input.leftButtonHeld = false;
 		Jugar( "esperar 0.02");
 		Assert.Equal( true, Parametro( "Player", "sostieneManguera"));
