@@ -100,7 +100,7 @@ public class Interact : MonoBehaviour {
 	void OnTriggerStay (Collider col) {
 		// Positioning happens only before step 16, and only once per entry; OnTriggerExit resets
 		// it.
-		if( tipo == 0 && cam.pasoActual < 16) {
+		if( tipo == Tipo.charPos && cam.pasoActual < 16) {
 			if( col.tag == "Player" && ! boolposchar) {
 				boolposchar = true;
 				cam.voidPosChar();
@@ -263,7 +263,7 @@ public class Interact : MonoBehaviour {
 	void OnTriggerExit (Collider col) {
 		cam.textoAviso = string.Empty;
 		
-		if( tipo == 0) {
+		if( tipo == Tipo.charPos) {
 			if( col.tag == "Player") {
 				boolposchar = false;
 				// Leaving the position trigger sets agarrado to true.
