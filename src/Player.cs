@@ -28,7 +28,7 @@ public class Player : MonoBehaviour
 	public bool pusoCunias;
 	public bool mov=true;
 	public GameObject carpeta;
-	int pasosResuletos;
+	int pasosResueltos;
 	//variable para tocar un camarin cada vez solo y cuando tocas todos salir
 	[HideInInspector]
 	public bool[] boolInteractCamarin=new bool[7];
@@ -80,16 +80,16 @@ public class Player : MonoBehaviour
 				if (hit.transform.GetComponent<Interact> ().tipo == Interact.Tipo.camarin) {
 					// Measured from about head height, 1.5 units above the player's origin; clicks
 					// must land within 2 units.
-					float dis2 = Vector3.Distance (transform.position + Vector3.up * 1.5f, hit.point);
-					if (Input.GetMouseButtonDown (0) && dis2 < 2) {
+					float distancia = Vector3.Distance (transform.position + Vector3.up * 1.5f, hit.point);
+					if (Input.GetMouseButtonDown (0) && distancia < 2) {
 						// Each compartment counts once; repeated clicks do not raise
-						// pasosResuletos again.
+						// pasosResueltos again.
 						if (!boolInteractCamarin [hit.transform.GetComponent<Interact> ().tipoperilla-1]) {
 							if (hit.transform.GetComponent<Interact> ().mangueraAgarrable != null) {
 								hit.transform.GetComponent<Interact> ().mangueraAgarrable.gameObject.SetActive (false);
 							}
 							boolInteractCamarin [hit.transform.GetComponent<Interact> ().tipoperilla-1] = true;
-                            pasosResuletos++;
+                            pasosResueltos++;
 							meshes[hit.transform.GetComponent<Interact> ().tipoperilla-1].enabled=true;		
 						}
 						// Compartment 7 acts as the exit: clicking it leaves only after all seven
